@@ -1,0 +1,105 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Drarofen.BraviNo
+{
+    /// <summary>
+    /// Singleton that survives scene loads; a duplicate from a reloaded scene is destroyed at once.
+    /// </summary>
+    public class ActionsManager : MonoBehaviour
+    {
+        //--------------------------------------------------------------------------
+        public static ActionsManager Instance;
+        //--------------------------------------------------------------------------
+
+        #region Inspector
+
+        [Tooltip("The play store link")]
+        public string PlayStoreShareLink;
+        [Tooltip("The AppStore share link")]
+        public string AppstoreShareLink;
+        [Tooltip("The Message which is to be displayed when shared")]
+        public string ShareMessage;
+
+        #endregion
+
+        // Use this for initialization
+        void Awake()
+        {
+            // Unity objects convert to false once destroyed, so a stale Instance is replaced.
+            if (Instance)
+                DestroyImmediate(gameObject);
+            else
+            {
+                Instance = this;
+                DontDestroyOnLoad(gameObject);
+            }
+        }
+
+        public void AndroidShare()
+        {
+            Debug.Log("Share icon clicked");
+            StartCoroutine(ShareAndroidText());
+        }
+
+        IEnumerator ShareAndroidText()
+        {
+            // Waits to the end of the frame before launching the share sheet.
+            yield return new WaitForEndOfFrame();
+
+            AndroidJavaClass intentClass = new AndroidJavaClass("android.content.Intent");
+            AndroidJavaObject intentObject = new AndroidJavaObject("android.content.Intent");
+            // Builds an Android send intent with plain text: the subject is ShareMessage and the
+            // body is PlayStoreShareLink.
+            intentObject.Call<AndroidJavaObject>("setAction", intentClass.GetStatic<string>("ACTION_SEND"));
+            intentObject.Call<AndroidJavaObject>("setType", "text/plain");
+            intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_SUBJECT"), ShareMessage);
+            intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_TEXT"), PlayStoreShareLink);
+
+            AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+            AndroidJavaObject currentActivity = unity.GetStatic<AndroidJavaObject>("currentActivity");
+
+            // The chooser lets the user pick which app receives the shared text.
+            AndroidJavaObject jChooser = intentClass.CallStatic<AndroidJavaObject>("createChooser", intentObject, "Share Via");
+            currentActivity.Call("startActivity", jChooser); 
+        }
+
+        public void RateUs()
+        {
+            // Rating opens the same link used for sharing.
+            Application.OpenURL(PlayStoreShareLink);
+        }
+
+        public void ShowGooglePlayLeaderboard()
+        {
+            GooglePlayWrapper.ShowLeaderboard();
+        }
+
+        public void PostScoreToGoogleLeaderboard()
+        {
+            GooglePlayWrapper.PostScoreToLeaderboard();
+        }
+    }
+
+    /// <summary>
+    /// Leaderboard calls go through this static wrapper; each method currently only logs an error.
+    /// </summary>
+    public static class GooglePlayWrapper
+    {
+        public static void InitializeServices()
+        {
+            Debug.LogError("Not implemented");
+        }
+
+        public static void ShowLeaderboard()
+        {
+            Debug.LogError("Not implemented");
+        }
+
+        public static void PostScoreToLeaderboard()
+        {
+            Debug.LogError("Not implemented");
+        }
+    }
+}
