@@ -48,10 +48,10 @@ public class ObstacleManager : MonoBehaviour
 
     public void StartObstacles()
     {
-        // Lasers begin after 5 seconds; missile warnings begin at once. Both repeats continue
-        // after StopObstacles, which only stops coroutines.
+        // Lasers begin after 5 seconds; missile warnings begin at once.
         InvokeRepeating("CreateLaserObstacle", 5f, LaserObstacleRate);
         InvokeRepeating("MissileWarning", 0f, CurrentMissileFrequency);
+        InvokeRepeating("CreateGaintHelicopter", GaintChopperFrequency, GaintChopperFrequency);
 
         foreach (Obstacle obstacle in Obstacles)
         {
@@ -63,6 +63,7 @@ public class ObstacleManager : MonoBehaviour
     public void StopObstacles()
     {
         StopAllCoroutines();
+        CancelInvoke();
     }
 
     public IEnumerator SpawnObstacle(Obstacle obstacle)

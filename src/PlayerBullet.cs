@@ -28,9 +28,11 @@ public class PlayerBullet : Obstacle
     {
         if(collision.gameObject.tag == "Player")
         {
-            // Assumes one giant chopper exists when touched; with none, FindObjectOfType returns
-            // null and .transform throws.
-            TargetTransform = FindObjectOfType<GaintChopper>().transform;
+            // With no giant chopper left, the bullet is not sent back.
+            GaintChopper Chopper = FindObjectOfType<GaintChopper>();
+            if (Chopper == null)
+                return;
+            TargetTransform = Chopper.transform;
             TargetSet = true;
         }
         else if(collision.gameObject.tag == "GaintChopper")

@@ -273,24 +273,18 @@ public class PlayerView : MonoBehaviour
     {
         SoundManager.Instance.ToggleMute();
 
-        // The icon flips from its current sprite, not from the mute state, so it can drift from
-        // the actual state.
-        if (SoundIcon.sprite == SoundOff)
-            SoundIcon.sprite = SoundOn;
-        else
-            SoundIcon.sprite = SoundOff;
-
         SyncBGM();
     }
 
     public void SyncBGM()
     {
-        // Background music follows the SoundManager mute flag; called at start so it matches on
-        // every scene load.
+        // Background music and the icon follow the SoundManager mute flag; called at start so they
+        // match on every scene load.
         if (SoundManager.Instance.IsMuted())
             BGMAudio.mute = true;
         else
             BGMAudio.mute = false;
+        SoundIcon.sprite = BGMAudio.mute ? SoundOff : SoundOn;
     }
 
 	public void Share()

@@ -34,6 +34,7 @@ namespace Drarofen.BraviNo
             {
                 Instance = this;
                 DontDestroyOnLoad(gameObject);
+                GooglePlayWrapper.InitializeServices();
             }
         }
 
@@ -83,23 +84,25 @@ namespace Drarofen.BraviNo
     }
 
     /// <summary>
-    /// Leaderboard calls go through this static wrapper; each method currently only logs an error.
+    /// Leaderboard calls go through this static wrapper, to Google Play Games by Unity's Social API.
     /// </summary>
     public static class GooglePlayWrapper
     {
+        const string LeaderboardId = "leaderboard_best_distance";
+
         public static void InitializeServices()
         {
-            Debug.LogError("Not implemented");
+            Social.localUser.Authenticate(success => Debug.Log("Signed in: " + success));
         }
 
         public static void ShowLeaderboard()
         {
-            Debug.LogError("Not implemented");
+            Social.ShowLeaderboardUI();
         }
 
         public static void PostScoreToLeaderboard()
         {
-            Debug.LogError("Not implemented");
+            Social.ReportScore(PlayerManager.Instance.GetHighScore(), LeaderboardId, success => Debug.Log("Score posted: " + success));
         }
     }
 }
