@@ -31,7 +31,8 @@ public class GaintChopper : Obstacle
 
     void OnTriggerEnter2D(Collider2D collision)
     {
-        if(collision.gameObject.tag == "PlayerBullet")
+        // Only bullets the player has sent back count as hits.
+        if(collision.gameObject.tag == "PlayerBullet" && collision.GetComponent<PlayerBullet>().TargetSet)
         {
             Health -= 1;
             // With the default Health of 2, the second hit destroys it, which also ends the

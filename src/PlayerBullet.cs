@@ -8,7 +8,7 @@ public class PlayerBullet : Obstacle
 {
     public float Speed = 15;
 
-    bool TargetSet = false;
+    public bool TargetSet { get; private set; }
     Transform TargetTransform;
     // Use this for initialization
     void Start()

@@ -142,6 +142,8 @@ public class PlayerView : MonoBehaviour
 
     public void OnPointerEnter()
     {
+        if (IsDead)
+            return;
         SoundManager.Instance.PlaySound("Web");
         // The first press also starts the run and the obstacles.
         if (IsFirstTime)
@@ -173,6 +175,8 @@ public class PlayerView : MonoBehaviour
 
 	public void OnPointerExit()
 	{
+        if (IsDead)
+            return;
         // Random.Range on ints excludes the maximum, so clips Jump1 to Jump9 are picked.
         SoundManager.Instance.PlaySound("Jump"+UnityEngine.Random.Range(1,10));
 

@@ -170,6 +170,8 @@ public class GameTests
         Frames.Run(2.2f);
         GameObject gaint = Assert.Single(Spawned("GaintChopper"));
         GameObject bullet = Assert.Single(Spawned("PlayerBullet"));
+        bullet.transform.position = gaint.transform.position;
+        Frames.Next();
         Touch(bullet);
         float distance = Vector3.Distance(bullet.transform.position, gaint.transform.position);
         Frames.Next();
