@@ -43,7 +43,7 @@ public class SumZero : MonoBehaviour
         return false;
     }
 
-    bool IsSumTreeZero(int[] a)
+    bool IsSumThreeZero(int[] a)
     {
         Dictionary<int, bool> dic = new Dictionary<int, bool>();
 
