@@ -108,25 +108,25 @@ public class ObstacleManager : MonoBehaviour
 
     public void MissileWarning()
     {
-        GameObject Warning = Instantiate(Missile, GetPlayerYWarningPosition(), Quaternion.identity) as GameObject;
+        GameObject Warning = Instantiate(Missile, GetPlayerYWarningPosition(), Quaternion.identity);
         // Parenting under the manager makes spawned objects move with it.
         Warning.transform.parent = this.transform;
     }
 
     public void CreateLaserObstacle()
     {
-        GameObject Warning = Instantiate(LaserObstacle, GetLaserObstaclePosition(), Quaternion.identity) as GameObject;
-        Warning.transform.parent = this.transform;
+        GameObject Laser = Instantiate(LaserObstacle, GetLaserObstaclePosition(), Quaternion.identity);
+        Laser.transform.parent = this.transform;
         StartCoroutine(PlaySoundWithDelay());
 
         // Lasers are removed after 20 seconds whether or not they were hit.
-        Destroy(Warning.gameObject, 20);
+        Destroy(Laser.gameObject, 20);
     }
 
     public void CreateGaintHelicopter()
     {
-        GameObject Warning = Instantiate(this.GaintChopper, GetPlayerYWarningPosition(), Quaternion.identity) as GameObject;
-        Warning.transform.parent = this.transform;
+        GameObject Chopper = Instantiate(this.GaintChopper, GetPlayerYWarningPosition(), Quaternion.identity);
+        Chopper.transform.parent = this.transform;
     }
 
     /// <summary>
