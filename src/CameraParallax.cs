@@ -26,7 +26,6 @@ public class CameraParallax : MonoBehaviour
 	{
 		CameraTransform = Camera.main.transform;
 		LastCameraX = CameraTransform.position.x;
-		CameraTransform = Camera.main.transform;
 	}
 
 	// Update is called once per frame

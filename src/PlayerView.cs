@@ -185,9 +185,7 @@ public class PlayerView : MonoBehaviour
 		PlayerAnimator.SetBool ("Hold", false);
 
 		// FallType ranges over 0 to 4.
-		int RandomInfo = UnityEngine.Random.Range (0, 5);
-
-		PlayerAnimator.SetFloat ("FallType", RandomInfo);
+		PlayerAnimator.SetFloat ("FallType", UnityEngine.Random.Range (0, 5));
 
 		Web.enabled = false;
 
@@ -213,9 +211,7 @@ public class PlayerView : MonoBehaviour
 
 	public void OnCollisionEnter2D(Collision2D collision)
 	{
-		string tag = collision.gameObject.tag;
-
-		if (tag == "Enemy")
+		if (collision.gameObject.tag == "Enemy")
 		{
             Death();
         }
